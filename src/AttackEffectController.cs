@@ -32,8 +32,8 @@ public class AttackEffectController : MonoBehaviour
 
 
     /// <summary>
-    /// Does nothing without effects or a position; only a critical hit does anything visible, the
-    /// camera's Critical animation.
+    /// Does nothing without effects or a position; shows a random effect near the position, and a
+    /// critical hit also plays the camera's Critical animation.
     /// </summary>
     public void ShowAttackEffect(bool isCritical)
     {
@@ -49,6 +49,7 @@ public class AttackEffectController : MonoBehaviour
             pos.x += UnityEngine.Random.value * 0.5f;
             pos.y += UnityEngine.Random.value * 0.5f;
             pos.z += UnityEngine.Random.value * 0.5f;
+            Instantiate(attackEffects[random], pos, quat);
             if (isCritical)
             {
                 Animator animBG = Camera.main.gameObject.GetComponent<Animator>();

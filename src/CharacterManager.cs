@@ -16,7 +16,7 @@ public class CharacterManager <T> where T : MonoBehaviour
     }
 
     // characterPosition : '_Character' GameObject in 2-(StageInGame) Scene
-    public GameObject SetTags(string _positionName, string _tagName, bool spawnFlag)
+    public GameObject SetTags(string _positionName, string _tagName, bool spawnFlag = true)
     {
         tagName = _tagName;
         if (characterPosition == null)

@@ -148,6 +148,11 @@ public class GameController : MonoBehaviour
     {
         if(obj)
         {
+            // The character is spawned again by the shop, so the cached one may be gone.
+            if (playerAnim == null)
+                playerAnim = GameObject.FindObjectOfType<PlayerAnim>();
+            if (playerMove == null)
+                playerMove = GameObject.FindObjectOfType<PlayerMove>();
             activatedEnemyHealth = obj.GetComponent<EnemyHealth>();
             
             if (activatedEnemyHealth)

@@ -131,6 +131,10 @@ public class InGame3DUI : MonoBehaviour {
 		enemyWeakPointButton.SetActive (false);
 		enemyWeakPointTargetTransform = null;
 		Transform trans = enemyWeakPointButton.GetComponent<Transform> ();
+		// The character is spawned again by the shop, so the one found at start may be gone.
+		if (playerSkill == null) {
+			playerSkill = GameObject.FindObjectOfType<PlayerSkill> ();
+		}
 		playerSkill.AttackWeakPosint (trans);
 	}
 

@@ -114,6 +114,13 @@ public class InGameUI : MenuCanvasBase {
 	}
 
 	public void SetComboTimmer(int curr, int max){
+		if (comboTimmerSlider) {
+			comboTimmerSlider.maxValue = max;
+			comboTimmerSlider.value = curr;
+		}
+		if (comboTimmer) {
+			comboTimmer.SetActive (curr > 0);
+		}
 	}
 
 	public void ShowMessagePopup(string msg){
@@ -123,5 +130,7 @@ public class InGameUI : MenuCanvasBase {
 	}
 
 	public void ClearSavedData(){
+		SavingData.Instance.ClearData ();
+		Application.LoadLevel (Application.loadedLevelName);
 	}
 }

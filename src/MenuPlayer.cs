@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// every purchase at once.
 /// </summary>
 public class MenuPlayer : MenuCanvasBase {
-	public Showcase showcase = null;
+	public ShowcaseCamRotate showcase = null;
 	public Animator playerAnim = null;
 	public PlayerManager playerMng = null;
 	public GameObject btnOk = null;
@@ -71,8 +71,16 @@ public class MenuPlayer : MenuCanvasBase {
 		UpdateButtons ();
 	}
 
+	/// <summary>
+	/// An unlocked viewed character becomes the current one; the current one is spawned again so
+	/// that it fights with the levels bought.
+	/// </summary>
 	public override void CloseCanvas(){
 		base.CloseCanvas ();
+		if (playerMng.GetPlayerStatus (viewPlayerIdx).GetPlayerProperty ().lvTap > 0) {
+			playerMng.SetPlayerIndex (viewPlayerIdx);
+		}
+		playerMng.SpawnNewPlayer ();
 		// Base CloseCanvas runs first; stopping the showcase then resets the player animation to
 		// idle.
 		StartShowcase (false);
@@ -82,9 +90,9 @@ public class MenuPlayer : MenuCanvasBase {
 		// player rotate
 		if (showcase) {
 			if(flag){
-				showcase.StartShow();
+				showcase.StartRotation();
 			}else{
-				showcase.StopShow();
+				showcase.StopRotation();
 			}
 		}
 		// player animation

@@ -36,6 +36,15 @@ public class PetManager : MonoBehaviour
             turretIndex = SavingData.Instance.turretIdx;
         }
 
+        for (int i = 0; i < dorons.Length; i++)
+        {
+            dorons[i].lvGun = SavingData.Instance.GetCharacterLevel(SavingData.CHARACTER_TYPE.DRONE, i, 1);
+        }
+        for (int i = 0; i < turrets.Length; i++)
+        {
+            turrets[i].lvGun = SavingData.Instance.GetCharacterLevel(SavingData.CHARACTER_TYPE.TURRET, i, 1);
+        }
+
         // drone
         droneMng.SetItems(dorons);
         droneMng.characterIndex = droneIndex;

@@ -15,7 +15,7 @@ public class PlayAnimMecanim : MonoBehaviour
 		AnimText.fontStyle = FontStyle.Bold;
 	}
 	
-	public void OnUpdate ()
+	public void Update ()
 	{
 		int state = _animator.GetInteger("AnimNum");
 		if(state != AnimCode)

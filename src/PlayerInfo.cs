@@ -14,7 +14,7 @@ public class PlayerInfo : MonoBehaviour
     public int unlockPrice = 100;
     public int upgradePrice = 100;
     /// <summary>
-    /// Gap added to the upgrade price per step, as the name suggests; nothing here applies it.
+    /// Gap added to the upgrade price per step, as the name suggests; PlayerStatus.GetTapUpgradePrice applies it.
     /// </summary>
     public int upgradePriceGap = 10;
 

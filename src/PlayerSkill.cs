@@ -411,7 +411,7 @@ public class PlayerSkill : MonoBehaviour
 
     /// <summary>
     /// Restores the timescale, damage display and stack text, which a stopped Skill1 would
-    /// otherwise leave altered.
+    /// otherwise leave altered, and frees the skill lock.
     /// </summary>
     public void CancelAllSkills()
     {
@@ -434,6 +434,7 @@ public class PlayerSkill : MonoBehaviour
         Time.timeScale = 1f;
         
         stackDamage = 0;
+        isSkillDoing = false;
     }
 
 
@@ -443,7 +444,7 @@ public class PlayerSkill : MonoBehaviour
 	/// </summary>
 	public void Tap()
 	{
-		if (gameCtrl.gameState != GameController.GAME_STATE.PLAY)
+		if (gameCtrl.gameState != GameController.GAME_STATE.GAME_INGAME)
 		    return;
 
 	    if (isSkillDoing)

@@ -9,7 +9,7 @@ public class SwitchWeapon : MonoBehaviour
 	public Texture button1;
 	public Texture button2;
 
-	void OnStart()
+	void Start()
 	{
 		weapon1.SetActive(true);
 		weapon2.SetActive(false);
