@@ -31,9 +31,10 @@ public abstract class Play : IDisposable
 
     public void Dispose()
     {
+        Exception[] errors = StandIn.Errors.ToArray();
         StandIn.Reset();
         File.Delete(savePath);
-        Assert.Empty(StandIn.Errors);
+        Assert.Empty(errors);
     }
 
     static void ForgetSave()
@@ -46,7 +47,7 @@ public abstract class Play : IDisposable
     {
         PlayerPrefs.Save();
         StandIn.Reset();
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        PlayerPrefs.FilePath = PlayerPrefs.FilePath; // reads the saved file again
         ForgetSave();
         Start();
     }
