@@ -1,10 +1,15 @@
 // The host's part: builds in code the objects that the game's two scenes would hold, with blank
 // placeholder art (empty objects), and registers them with the engine stand-in by name.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes
 {
+    /// <summary>The button object that carries each press, by "object method [number]": a press
+    /// works only while its button shows.</summary>
+    public static readonly Dictionary<string, GameObject> Buttons = new Dictionary<string, GameObject>();
+
     public static void Register()
     {
         StandIn.RegisterScene("StageInGame", BuildStageInGame);
@@ -33,6 +38,7 @@ public static class Scenes
 
     static void BuildStageInGame()
     {
+        Buttons.Clear();
         GameObject prefabs = Make("Prefabs");
         prefabs.SetActive(false);
         Transform p = prefabs.transform;
@@ -77,6 +83,7 @@ public static class Scenes
         ui3d.enemyNameText = MakeText("EnemyName3DText", ui3d.enemyHealth.transform);
         ui3d.enemyHealthTimmer = Make("BossTimmer", ui3d.enemyHealth.transform).AddComponent<Image>();
         ui3d.enemyWeakPointButton = Make("WeakPointButton", ui3d.transform);
+        Buttons["InGame3DUI AttackWeakPoint"] = ui3d.enemyWeakPointButton;
 
         var popupObj = new GameObject("MessagePopup", typeof(RectTransform));
         var popup = popupObj.AddComponent<MessagePopup>();
@@ -89,6 +96,7 @@ public static class Scenes
         Transform mp = menuPlayer.transform;
         menuPlayer.showcase = camRotate;
         menuPlayer.btnOk = Make("BtnOk", mp);
+        Buttons["MenuPlayer OnBtnOk"] = menuPlayer.btnOk;
         menuPlayer.priceText = MakeText("PriceText", menuPlayer.btnOk.transform);
         menuPlayer.tapBonusText = MakeText("TapBonusText", mp);
         menuPlayer.skillBonusText = MakeText("SkillBonusText", mp);
@@ -100,7 +108,9 @@ public static class Scenes
             GameObject row = Make(i == 0 ? "Tap" : "Skill" + i, mp);
             MakeText("LvText", row.transform);
             MakeText("DmgText", row.transform);
-            MakeText("BtnText", Make("Button", row.transform).transform);
+            GameObject button = Make("Button", row.transform);
+            MakeText("BtnText", button.transform);
+            Buttons[i == 0 ? "MenuPlayer OnUpgradeTap" : "MenuPlayer OnUpgradeSkill " + i] = button;
             menuPlayer.skillContents[i] = row;
         }
         Text shopGoldText = MakeText("ShopGoldText", mp);
@@ -129,7 +139,7 @@ public static class Scenes
         enemyList.enemyPositions = new[]
         {
             MakeAt("Row1Start", 0, 0, 10).transform, MakeAt("Row1End", 0, 0, 50).transform,
-            MakeAt("Row2Start", 20, 0, 10).transform, MakeAt("Row2End", 20, 0, 50).transform
+            MakeAt("Row2Start", 0, 0, 60).transform, MakeAt("Row2End", 0, 0, 100).transform
         };
 
         // Characters and pets
@@ -160,7 +170,7 @@ public static class Scenes
         Make("ClickInputReceiver").AddComponent<ClickInputReceiver>();
         Make("TapAnalyzer").AddComponent<TapAnalyzer>();
         Make("Tutorial").AddComponent<Tutorial>();
-        Make("SkillButtonManager").AddComponent<SkillButtonManager>();
+        Make("SkillButtonManager", ui.transform).AddComponent<SkillButtonManager>();
         var ads = Make("AdsIntegration").AddComponent<AdsIntegration>();
         ads.debugText = MakeText("AdsDebugText", ads.transform);
         Make("AnalyticsIntegration").AddComponent<AnalyticsIntegration>();
@@ -180,6 +190,7 @@ public static class Scenes
         var menu = Make(name).AddComponent<MenuPet>();
         menu.isDrone = isDrone;
         menu.btnOk = Make("BtnOk", menu.transform);
+        Buttons[name + " OnBtnOk"] = menu.btnOk;
         menu.infoText = MakeText("InfoText", menu.transform);
         menu.priceText = MakeText("PriceText", menu.transform);
         return menu;

@@ -42,7 +42,11 @@ public class CharacterManager <T> where T : MonoBehaviour
             // per tag.
             GameObject[] previousCharacters = GameObject.FindGameObjectsWithTag(tagName);
             foreach (GameObject previousCharacter in previousCharacters)
+            {
+                // Destroy waits for the frame's end: the replaced character must not act until then.
+                previousCharacter.SetActive(false);
                 GameObject.Destroy(previousCharacter);
+            }
 
             GameObject obj = GetCharacterObject(idx);
             GameObject instCharacter = GameObject.Instantiate(obj);

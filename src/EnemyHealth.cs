@@ -54,6 +54,11 @@ public class EnemyHealth : MonoBehaviour
 
     void ShowHealth()
     {
+        // A row made while the game UI is hidden finds it once it shows again.
+        if (ingameUI == null)
+        {
+            ingameUI = FindObjectOfType<InGameUI>();
+        }
         if (ingameUI)
         {
             ingameUI.SetEnemyHealth(health, maxHealth);

@@ -348,7 +348,7 @@ public class MenuPlayer : MenuCanvasBase {
 	}
 
 	void UpgradeEffect(){
-		if(playerAnim){
+		if(ConnectPlayer ()){
 			playerAnim.SetTrigger("upgrade");
 			if(upgradeEffect){
 				// The zero offset puts the effect right at the player's position.

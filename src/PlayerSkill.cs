@@ -349,6 +349,7 @@ public class PlayerSkill : MonoBehaviour
         {
             GameObject go = Instantiate<GameObject>(skill4Drone);
             go.GetComponent<Transform>().parent = droneParent;
+            Destroy(go, 2.5f);
 
         }
         // The flag stays set for 2.5s, so other skills are blocked while the drone is out.
@@ -403,6 +404,7 @@ public class PlayerSkill : MonoBehaviour
         {
             GameObject go = Instantiate<GameObject>(skill7Drone);
             go.GetComponent<Transform>().parent = droneParent;
+            Destroy(go, 2.5f);
 
         }
         yield return new WaitForSeconds(2.5f);
@@ -421,6 +423,7 @@ public class PlayerSkill : MonoBehaviour
         StopCoroutine("Skill4");
         StopCoroutine("Skill5");
         StopCoroutine("Skill6");
+        StopCoroutine("Skill7");
 
         if (damageDisplayer)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Measures taps per second: the best so far goes to analytics when beaten, and the averages every
-/// avgReportSeconds.
+/// avgReportSeconds, counted in real (unscaled) seconds.
 /// </summary>
 public class TapAnalyzer : MonoBehaviour
 {
@@ -22,7 +22,7 @@ public class TapAnalyzer : MonoBehaviour
 
     void Update()
     {
-        secondLeft -= Time.deltaTime;
+        secondLeft -= Time.unscaledDeltaTime;
         if (secondLeft > 0.0f)
             return;
         secondLeft += 1.0f;

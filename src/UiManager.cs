@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Switches between the in-game UI and the shops; the shop tabs call the Show methods.
+/// Switches between the in-game UI and the shops; the shop tabs call the Show methods. A shop
+/// stops the skills of the character in play, which it spawns anew on closing.
 /// </summary>
 public class UiManager : MonoBehaviour
 {
@@ -29,6 +30,11 @@ public class UiManager : MonoBehaviour
 
     void Show(MenuCanvasBase canvas)
     {
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (canvas != ingameUI && player)
+        {
+            player.GetComponent<PlayerSkill>().CancelAllSkills();
+        }
         HideAll();
         canvas.gameObject.SetActive(true);
         canvas.OpenCanvas();

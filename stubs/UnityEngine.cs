@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.time = 0f;
             Time.timeScale = 1f;
             Input.Clear();
+            Input.held.Clear();
         }
 
         public static void Touch() { Input.touchList.Add(new Touch { phase = TouchPhase.Began }); Input.mouseDown = true; }
@@ -53,10 +54,13 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
+            Time.unscaledDeltaTime = seconds;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour mb in Live())
+            // Behaviours made by a Start call are started in the same frame, before its Updates.
+            List<MonoBehaviour> toStart;
+            while ((toStart = Live().Where(mb => !mb.started && mb.enabled && mb.awoken).ToList()).Count > 0)
             {
-                if (!mb.started && mb.enabled && mb.awoken)
+                foreach (MonoBehaviour mb in toStart)
                 {
                     mb.started = true;
                     Call(mb, "Start");
@@ -452,7 +456,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+        public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 
         public Vector3 position
         {
@@ -660,6 +664,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
@@ -749,6 +754,13 @@ namespace UnityEngine
             return new AnimatorStateInfo { fullPathHash = state == null ? 0 : StringToHash(state) };
         }
 
+        /// <summary>The stand-in's view for the host: the state, the parameters set and the last triggers.</summary>
+        public string Describe()
+        {
+            return "state " + (state ?? "none") + string.Concat(floats.Select(p => ", " + p.Key + " " + p.Value.ToString(CultureInfo.InvariantCulture)))
+                + string.Concat(ints.Select(p => ", " + p.Key + " " + p.Value)) + ", last triggers: " + string.Join(" ", triggers.Skip(triggers.Count - 5));
+        }
+
         public static int StringToHash(string name)
         {
             uint h = 2166136261;
@@ -762,6 +774,8 @@ namespace UnityEngine
         [NonSerialized] string clip;
         public bool Play(string animation) { clip = animation; return true; }
         public bool IsPlaying(string name) { return clip == name; }
+        /// <summary>The stand-in's record of the clip last played, for the host.</summary>
+        public string Playing { get { return clip; } }
     }
 
     public class Camera : Behaviour

@@ -84,10 +84,12 @@ public class InGameTests : Play
         Assert.Equal(2, Get<EnemyCandidateQueue>().unlockedCount);
         Assert.NotNull(Obj("LevelUpCanvas(Clone)"));
         Assert.Equal(GameController.GAME_STATE.Game_CUTSCENE, State);
-        Run("wait 3");
+        Run("press UiManager ShowPlayerMenu", "wait 3", "press UiManager ShowGameUI");
         Assert.Equal(GameController.GAME_STATE.GAME_INGAME, State);
-        Assert.Equal(20f, Target.transform.position.x, 3);
+        Assert.Equal(60f, Target.transform.position.z, 3);
         Assert.Equal(2, Target.level);
+        Run("tap");
+        Assert.True(Get<InGameUI>().enemyHealth.activeSelf);
     }
 
     [Fact]
@@ -155,14 +157,15 @@ public class InGameTests : Play
     }
 
     [Fact]
-    public void OneSkillAtATimeAndCancelFreesTheLock()
+    public void OneSkillAtATimeAndCancelOrAShopFreesTheLock()
     {
         Start();
         StopPets();
         Toughen();
-        Run("press SkillButtonManager OnSkillButton 1", "wait 0.35", "press SkillButtonManager OnSkillButton 3");
+        Run("press SkillButtonManager OnSkillButton 7", "press Gunner(Clone) CancelAllSkills");
+        Run("press SkillButtonManager OnSkillButton 1", "wait 4.6", "press SkillButtonManager OnSkillButton 3");
         Assert.False(Sent("RC1.useSkill.idx3"));
-        Run("press Gunner(Clone) CancelAllSkills");
+        Run("wait 1", "press SkillButtonManager OnSkillButton 1", "wait 0.35", "press UiManager ShowPlayerMenu", "press UiManager ShowGameUI");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Obj("StackDamageText").GetComponent<Text>().enabled);
         uint before = Health;
@@ -191,6 +194,8 @@ public class InGameTests : Play
         Assert.Same(Player.transform.Find("DronePlace"), drone.transform.parent);
         Assert.Equal(350u, drone.GetComponent<GunFire>().damage);
         Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "175");
+        Run("wait 2.5");
+        Assert.Null(Obj("Skill7Drone(Clone)"));
     }
 
     [Fact]

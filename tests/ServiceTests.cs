@@ -98,7 +98,7 @@ public class ServiceTests : Play
     {
         Start();
         StopPets();
-        Run("tap 5", "wait 1", "tap 3", "wait 1");
+        Run("press SkillButtonManager OnSkillButton 1", "wait 0.4", "tap 5", "wait 1", "tap 3", "wait 1");
         Assert.Equal(5f, Assert.Single(Analytics.events, e => e.Key == "RC1.tps").Value["max"]);
         Run("wait 8");
         var avg = Event("RC1.avgtps");

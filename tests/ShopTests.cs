@@ -123,6 +123,7 @@ public class ShopTests : Play
         Run("press UiManager ShowGameUI", "wait 0.1");
         Assert.NotNull(Obj("Drone1(Clone)"));
         Assert.Null(Obj("Drone2(Clone)"));
+        Assert.DoesNotContain(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "OVERKILL!");
         Assert.Equal(0, SavingData.Instance.droneIdx);
     }
 
@@ -191,13 +192,14 @@ public class ShopTests : Play
         Get<GameGold>().currGold = 10000;
         Run("press SkillButtonManager OnSkillButton 3", "wait 2");
         Assert.Equal(Tutorial.STEP.UPGRADE_PLAYER, tutorial.step);
-        Run("press UiManager ShowPlayerMenu", "press MenuPlayer OnUpgradeSkill 1");
+        Run("press UiManager ShowPlayerMenu", "press MenuPlayer OnUpgradeSkill 4");
         Assert.Equal(Tutorial.STEP.UPGRADE_PLAYER, tutorial.step);
         Run("press MenuPlayer OnUpgradeTap");
         Assert.Equal(Tutorial.STEP.UPGRADE_SKILL, tutorial.step);
         Assert.Equal("Now upgrade a skill", TextOf("MessageText"));
-        Run("press MenuPlayer OnUpgradeSkill 1");
+        Run("press MenuPlayer OnBtnRight", "press MenuPlayer OnUpgradeSkill 1");
         Assert.Equal(Tutorial.STEP.USE_SKILL, tutorial.step);
+        Assert.Contains("upgrade", Player.GetComponent<Animator>().triggers);
         Assert.Equal("Skill 1 is ready: use it now", TextOf("MessageText"));
         Run("press UiManager ShowGameUI", "press SkillButtonManager OnSkillButton 3");
         Assert.Equal(Tutorial.STEP.DONE, tutorial.step);

@@ -11,22 +11,16 @@ public class ShowcaseTests : Play
         Start("Showcase");
         Animator anim = CharacterAnimator;
         Assert.Contains("Movement: W A S D", StandIn.Drawn);
-        StandIn.HoldKey(KeyCode.W);
-        StandIn.HoldKey(KeyCode.A);
-        StandIn.HoldKey(KeyCode.LeftShift);
-        Run("wait 0.1");
+        Run("key W A LeftShift", "wait 0.08");
         Assert.Equal(1f, anim.GetFloat("Speed"));
         Assert.Equal(-1f, anim.GetFloat("Direction"));
         Assert.Equal(0.25f, anim.GetFloat("Run"), 3);
-        StandIn.HoldKey(KeyCode.Q);
-        StandIn.HoldKey(KeyCode.Alpha3);
-        Run("wait 0.04");
+        Run("key Q Alpha3", "wait 0.02");
         Assert.Equal(1, anim.GetInteger("BoxInt"));
         Assert.Equal(3, anim.GetInteger("AttackInt"));
-        StandIn.ReleaseKey(KeyCode.Alpha3);
-        Run("wait 0.02");
+        Run("key Q");
         Assert.Equal(0, anim.GetInteger("AttackInt"));
-        Run("key E 0.1");
+        Run("key E", "wait 0.08", "key");
         Assert.Equal(0, anim.GetInteger("MMAInt"));
     }
 
