@@ -83,10 +83,7 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Live()
-        {
-            return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
-        }
+        static MonoBehaviour[] Live() { return Object.FindObjectsOfType<MonoBehaviour>(); }
 
         static void CallAll(string method)
         {
