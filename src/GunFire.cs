@@ -29,6 +29,7 @@ public class GunFire : MonoBehaviour
     public float effDelay = 0.1f;
 
     private GameObject latestEffPos;
+    private float damageLeft;
 
     void Start()
     {
@@ -107,8 +108,11 @@ public class GunFire : MonoBehaviour
         if (gameCtrl)
         {
             // Damage is split across shots, so damage 10 at fireRate 2 deals 5 per shot and damage
-            // stays per second.
-            gameCtrl.Attack((uint)((float)damage / fireRate), critical, reaction);
+            // stays per second; the fraction a shot cannot deal is carried to the next one.
+            damageLeft += (float)damage / fireRate;
+            uint shotDamage = (uint)damageLeft;
+            damageLeft -= shotDamage;
+            gameCtrl.Attack(shotDamage, critical, reaction);
         }
     }
 }

@@ -340,7 +340,7 @@ public class MenuPlayer : MenuCanvasBase {
 		// skillidx + 1 maps skill 1 to save slot 2, matching OnBtnOk.
 		SavingData.Instance.SetCharacterLevel (SavingData.CHARACTER_TYPE.PLAYER, viewPlayerIdx, skillidx+1, statusLv);
 		SavingData.Instance.SaveData ();
-		AnalyticsIntegration.UpgradeCharacter (viewPlayerIdx, 1, statusLv);
+		AnalyticsIntegration.UpgradeCharacter (viewPlayerIdx, skillidx+1, statusLv);
 		UpdateButtons ();
 		UpgradeEffect ();
 		tutorial.UpgradeSkill ();

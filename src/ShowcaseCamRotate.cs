@@ -39,8 +39,8 @@ public class ShowcaseCamRotate : MonoBehaviour
 	}
     
     /// <summary>
-    /// Captures the distance, the heading in the XZ plane and the normalized height, so the orbit
-    /// continues from where the camera stands.
+    /// Captures the distance, the heading in the XZ plane and the height per unit of horizontal
+    /// distance, so the orbit continues from where the camera stands.
     /// </summary>
     public void StartRotation()
     {
@@ -56,7 +56,7 @@ public class ShowcaseCamRotate : MonoBehaviour
         currAngle = Mathf.Atan2(vec2.y, vec2.x);
 
         vec.Normalize();
-        vecY = vec.y;
+        vecY = vec.y / Mathf.Sqrt(vec.x * vec.x + vec.z * vec.z);
 
         rotFlag = true;
 

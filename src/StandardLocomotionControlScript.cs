@@ -110,11 +110,10 @@ public class StandardLocomotionControlScript : MonoBehaviour
         //a different key.
         if (Input.GetKey(KeyCode.Q))
         {
-            // Holding Q keeps BoxInt at 1. It returns to 0 only on the step where the release is
-            // seen.
+            // Holding Q keeps BoxInt at 1. It returns to 0 on any step where Q is no longer held.
             anim.SetInteger("BoxInt", 1);
         }
-        if (Input.GetKeyUp(KeyCode.Q))
+        if (!Input.GetKey(KeyCode.Q))
         {
             anim.SetInteger("BoxInt", 0);
         }
@@ -122,7 +121,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("MMAInt", 1);
         }
-        if (Input.GetKeyUp(KeyCode.E))
+        if (!Input.GetKey(KeyCode.E))
         {
             anim.SetInteger("MMAInt", 0);
         }
@@ -135,17 +134,17 @@ public class StandardLocomotionControlScript : MonoBehaviour
             // key is the attack index.
             anim.SetInteger("AttackInt", 1);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha1) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha1) & anim.GetInteger("AttackInt") == 1 & anim.GetInteger("BoxInt") > 0)
         {
-            // AttackInt goes back to 0 on key release only if a stance is still active on that
-            // step.
+            // AttackInt goes back to 0 once its key is no longer held, only if a stance is still
+            // active on that step.
             anim.SetInteger("AttackInt", 0);
         }
         if (Input.GetKey(KeyCode.Alpha1) & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 1);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha1) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha1) & anim.GetInteger("AttackInt") == 1 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -156,7 +155,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 2);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha2) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha2) & anim.GetInteger("AttackInt") == 2 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -164,7 +163,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 2);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha2) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha2) & anim.GetInteger("AttackInt") == 2 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -173,7 +172,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 3);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha3) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha3) & anim.GetInteger("AttackInt") == 3 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -181,7 +180,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 3);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha3) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha3) & anim.GetInteger("AttackInt") == 3 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -190,7 +189,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 4);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha4) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha4) & anim.GetInteger("AttackInt") == 4 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -198,7 +197,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 4);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha4) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha4) & anim.GetInteger("AttackInt") == 4 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -207,7 +206,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 5);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha5) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha5) & anim.GetInteger("AttackInt") == 5 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -215,7 +214,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 5);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha5) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha5) & anim.GetInteger("AttackInt") == 5 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -224,7 +223,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 6);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha6) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha6) & anim.GetInteger("AttackInt") == 6 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -232,7 +231,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 6);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha6) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha6) & anim.GetInteger("AttackInt") == 6 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -241,7 +240,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 7);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha7) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha7) & anim.GetInteger("AttackInt") == 7 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -249,7 +248,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 7);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha7) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha7) & anim.GetInteger("AttackInt") == 7 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -258,7 +257,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 8);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha8) & anim.GetInteger("BoxInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha8) & anim.GetInteger("AttackInt") == 8 & anim.GetInteger("BoxInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }
@@ -266,7 +265,7 @@ public class StandardLocomotionControlScript : MonoBehaviour
         {
             anim.SetInteger("AttackInt", 8);
         }
-        if (Input.GetKeyUp(KeyCode.Alpha8) & anim.GetInteger("MMAInt") > 0)
+        if (!Input.GetKey(KeyCode.Alpha8) & anim.GetInteger("AttackInt") == 8 & anim.GetInteger("MMAInt") > 0)
         {
             anim.SetInteger("AttackInt", 0);
         }

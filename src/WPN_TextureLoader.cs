@@ -26,7 +26,9 @@ public class WPN_TextureLoader : EventDispatcher {
 		WWW www = new WWW(_url);
 		yield return www;
 
-		// Sends "loaded" with the texture once the request completes.
-		dispatch("loaded", www.texture);
+		// Sends "loaded" with the texture once the request completes, or with none when it failed.
+		dispatch("loaded", www.error == null ? www.texture : null);
+		www.Dispose();
+		Destroy(gameObject);
 	}
 }

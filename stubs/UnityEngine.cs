@@ -655,6 +655,7 @@ namespace UnityEngine
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Clamp01(float f) { return Math.Max(0f, Math.Min(1f, f)); }
     }
 
@@ -874,7 +875,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads the bytes at a file: or http: URL in the background.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task<byte[]> load;
 
@@ -889,7 +890,10 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return load.IsCompleted; } }
-        public Texture2D texture { get { return load.IsCompletedSuccessfully ? new Texture2D(load.Result) : null; } }
+        public string error { get { return load.IsFaulted ? load.Exception.GetBaseException().Message : null; } }
+        // Like the engine, a request that failed or is not done yet still gives a texture: a blank one.
+        public Texture2D texture { get { return new Texture2D(load.IsCompletedSuccessfully ? load.Result : new byte[0]); } }
+        public void Dispose() { }
     }
 }
 

@@ -234,6 +234,18 @@ public class InGameTests : Play
         before = Health;
         Run("wait 2");
         Assert.Equal(before, Health);
+
+        // Damage below the fire rate is still dealt per second, half a point a shot.
+        foreach (GunFire gun in Object.FindObjectsOfType<GunFire>())
+        {
+            gun.damage = 1;
+            gun.fireRate = 2;
+        }
+        Get<GameController>().gameState = GameController.GAME_STATE.GAME_INGAME;
+        Run("wait 1");
+        before = Health;
+        Run("wait 2");
+        Assert.Equal(before - 4, Health);
     }
 
     [Fact]

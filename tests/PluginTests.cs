@@ -12,17 +12,23 @@ public class PluginTests : Play
     {
         string file = Path.GetTempFileName();
         File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+        Assert.Equal(new byte[] { 1, 2, 3 }, Assert.IsType<Texture2D>(Load(file)).GetRawTextureData());
+        File.Delete(file);
+        Assert.Null(Load(file));
+    }
+
+    static object Load(string file)
+    {
         WPN_TextureLoader loader = WPN_TextureLoader.Create();
-        object loaded = null;
+        object loaded = loader;
         loader.addEventListener("loaded", data => loaded = data);
         loader.LoadTexture(new Uri(file).AbsoluteUri);
-        for (int i = 0; i < 200 && loaded == null; i++)
+        for (int i = 0; i < 200 && loaded == loader; i++)
         {
             Thread.Sleep(5);
             StandIn.RunFrame(0.02f);
         }
-        File.Delete(file);
-        Assert.Equal(new byte[] { 1, 2, 3 }, Assert.IsType<Texture2D>(loaded).GetRawTextureData());
+        return loaded;
     }
 
     [Fact]

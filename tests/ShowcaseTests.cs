@@ -22,6 +22,17 @@ public class ShowcaseTests : Play
         Assert.Equal(0, anim.GetInteger("AttackInt"));
         Run("key E", "wait 0.08", "key");
         Assert.Equal(0, anim.GetInteger("MMAInt"));
+
+        // Keys let go in a frame without a physics step, as at a high frame rate.
+        Run("key E Alpha2");
+        StandIn.ReleaseKey(KeyCode.Alpha2);
+        StandIn.RunFrame(0.01f);
+        StandIn.RunFrame(0.01f);
+        Assert.Equal(0, anim.GetInteger("AttackInt"));
+        StandIn.ReleaseKey(KeyCode.E);
+        StandIn.RunFrame(0.01f);
+        StandIn.RunFrame(0.01f);
+        Assert.Equal(0, anim.GetInteger("MMAInt"));
     }
 
     [Fact]
